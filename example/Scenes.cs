@@ -85,9 +85,10 @@ public static class Scenes
             GameObject vehicle = Make("Vehicle" + (i + 1), vehicles, typeof(RCC_CarControllerV3), typeof(Rigidbody), typeof(VehicleController));
             vehicle.tag = "Player";
             vehicle.GetComponent<RCC_CarControllerV3>().enabled = false;
-            vehicle.GetComponent<VehicleController>().doors = new[] { Make("LeftDoor" + (i + 1), vehicle).transform, Make("RightDoor" + (i + 1), vehicle).transform };
-            vehicle.GetComponent<VehicleController>().doors[0].localPosition = new Vector3(-1f, 0f, 0f);
-            vehicle.GetComponent<VehicleController>().doors[1].localPosition = new Vector3(1f, 0f, 0f);
+            Transform leftDoor = Make("LeftDoor" + (i + 1), vehicle).transform, rightDoor = Make("RightDoor" + (i + 1), vehicle).transform;
+            leftDoor.localPosition = new Vector3(-1f, 0f, 0f);
+            rightDoor.localPosition = new Vector3(1f, 0f, 0f);
+            vehicle.GetComponent<VehicleController>().doors = new[] { leftDoor, rightDoor };
             vehicle.SetActive(false);
             loader.vehicles[i] = vehicle;
         }
