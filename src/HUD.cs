@@ -228,7 +228,7 @@ public class HUD : MonoBehaviour {
     {
         SoundManager.Instance.PlaySound(0);
         CloseCurrentDialog(currentDialog);
-        Application.OpenURL("market://details?id=com.example.offroadtaxidriver");
+        Application.OpenURL(GameContants.RateUS);
     }
 
     public void FilledParkingSprite(float val,float maxVal)
