@@ -4,7 +4,7 @@ public class LevelLoader : MonoBehaviour {
 
     public Transform currentVehicle;
     public Transform vehiclePositions;
-    public Transform[] levelsArray = new Transform[10];
+    public Transform[] levelsArray = new Transform[GameContants.Total_Levels];
     // Use this for initialization
     void Awake () {
         // The child at index currentLevel under vehiclePositions gives the spawn point for that

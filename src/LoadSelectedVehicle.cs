@@ -5,7 +5,7 @@ public class LoadSelectedVehicle : MonoBehaviour {
     public GameObject[] vehicles;
     public GameObject miniCam;
     public Transform vehiclePositions;
-    public Transform[] levelsArray = new Transform[10];
+    public Transform[] levelsArray = new Transform[GameContants.Total_Levels];
 
     // Use this for initialization
     void Awake ()
