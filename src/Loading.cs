@@ -20,10 +20,10 @@ public class Loading : MonoBehaviour {
         StartCoroutine(LevelCoroutine(GameContants.currentScene));   //start a coroutine called LevelCoroutine which is passed the index of the scene we want to load
     }
 
-    IEnumerator LevelCoroutine(int levelName)
+    IEnumerator LevelCoroutine(int sceneIndex)
     {
 
-        AsyncOperation async = SceneManager.LoadSceneAsync(levelName); //load the scene by the index passed in
+        AsyncOperation async = SceneManager.LoadSceneAsync(sceneIndex); //load the scene by the index passed in
         async.allowSceneActivation = true;  //let the scene activate as soon as it is loaded
 
         // With allowSceneActivation set to true, the new scene replaces this one as soon as
